@@ -204,12 +204,27 @@ public static class ExcelTool
     private static void CopyRangeWithMerging(ExcelWorksheet worksheet, int sourceStartRow, int sourceStartCol, int sourceEndRow, int sourceEndCol,
                                              int destinationStartRow, int destinationStartCol)
     {
+        // Every source value and style is read before any cell is written, so a destination that
+        // overlaps the source block still gets the source's original cells. A block whose end lies
+        // before its start copies nothing.
+        int sourceRowCount = Math.Max(0, sourceEndRow - sourceStartRow + 1);
+        int sourceColCount = Math.Max(0, sourceEndCol - sourceStartCol + 1);
+        object[,] sourceValues = new object[sourceRowCount, sourceColCount];
+        int[,] sourceStyleIDs = new int[sourceRowCount, sourceColCount];
+        for (int row = sourceStartRow; row <= sourceEndRow; row++)
+        {
+            for (int col = sourceStartCol; col <= sourceEndCol; col++)
+            {
+                sourceValues[row - sourceStartRow, col - sourceStartCol] = worksheet.Cells[row, col].Value;
+                sourceStyleIDs[row - sourceStartRow, col - sourceStartCol] = worksheet.Cells[row, col].StyleID;
+            }
+        }
+
         // Copy each cell's value and style (merged cells are handled separately)
         for (int row = sourceStartRow; row <= sourceEndRow; row++)
         {
             for (int col = sourceStartCol; col <= sourceEndCol; col++)
             {
-                ExcelRange sourceCell = worksheet.Cells[row, col];
                 // The destination cell keeps the same offset from the destination start that the
                 // source cell has from the source start.
                 ExcelRange destCell = worksheet.Cells[
@@ -217,10 +232,10 @@ public static class ExcelTool
                     col - sourceStartCol + destinationStartCol
                 ];
 
-                destCell.Value = sourceCell.Value;
+                destCell.Value = sourceValues[row - sourceStartRow, col - sourceStartCol];
                 // The style index is copied, so the destination cell takes the source cell's style
                 // within this workbook.
-                destCell.StyleID = sourceCell.StyleID;
+                destCell.StyleID = sourceStyleIDs[row - sourceStartRow, col - sourceStartCol];
             }
         }
 
@@ -267,17 +282,20 @@ public static class ExcelTool
             }
         }
 
-        // Copy column widths and row heights from the source area.
+        // Copy column widths and row heights from the source area. They too are all read before
+        // any is set, so an overlapping destination gets the source's original sizes.
+        double[] sourceWidths = Enumerable.Range(sourceStartCol, sourceColCount).Select(col => worksheet.Column(col).Width).ToArray();
+        double[] sourceHeights = Enumerable.Range(sourceStartRow, sourceRowCount).Select(row => worksheet.Row(row).Height).ToArray();
         for (int col = sourceStartCol; col <= sourceEndCol; col++)
         {
             // Widths and heights are set on whole columns and rows, so other cells in those
             // columns and rows change size as well.
-            double sourceWidth = worksheet.Column(col).Width;
+            double sourceWidth = sourceWidths[col - sourceStartCol];
             worksheet.Column(col - sourceStartCol + destinationStartCol).Width = sourceWidth;
         }
         for (int row = sourceStartRow; row <= sourceEndRow; row++)
         {
-            double sourceHeight = worksheet.Row(row).Height;
+            double sourceHeight = sourceHeights[row - sourceStartRow];
             worksheet.Row(row - sourceStartRow + destinationStartRow).Height = sourceHeight;
         }
     }

@@ -51,6 +51,30 @@ public class ExcelToolTests
     }
 
     [Fact]
+    public void CopyFormatIntoItsOwnSourceBlockCopiesTheOriginalCells()
+    {
+        using (var package = new ExcelPackage())
+        {
+            ExcelWorksheet worksheet = package.Workbook.Worksheets.Add("Sheet1");
+            worksheet.Cells["A1"].Value = 1;
+            worksheet.Cells["A1"].Style.Font.Bold = true;
+            worksheet.Cells["B2"].Value = 4;
+            worksheet.Column(1).Width = 30;
+            worksheet.Column(2).Width = 12;
+            worksheet.Row(1).Height = 40;
+            worksheet.Row(2).Height = 20;
+
+            ExcelTool.CopyFormat(worksheet, "A1", "B2", "B2");
+
+            Assert.Equal(1, worksheet.Cells["B2"].Value);
+            Assert.Equal(4, worksheet.Cells["C3"].Value);
+            Assert.False(worksheet.Cells["C3"].Style.Font.Bold);
+            Assert.Equal(12, worksheet.Column(3).Width);
+            Assert.Equal(20, worksheet.Row(3).Height);
+        }
+    }
+
+    [Fact]
     public void CopyFormatReadsLettersAsColumnAndDigitsAsRow()
     {
         using (var package = new ExcelPackage())
