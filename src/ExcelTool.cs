@@ -215,8 +215,9 @@ public static class ExcelTool
         {
             for (int col = sourceStartCol; col <= sourceEndCol; col++)
             {
-                sourceValues[row - sourceStartRow, col - sourceStartCol] = worksheet.Cells[row, col].Value;
-                sourceStyleIDs[row - sourceStartRow, col - sourceStartCol] = worksheet.Cells[row, col].StyleID;
+                ExcelRange sourceCell = worksheet.Cells[row, col];
+                sourceValues[row - sourceStartRow, col - sourceStartCol] = sourceCell.Value;
+                sourceStyleIDs[row - sourceStartRow, col - sourceStartCol] = sourceCell.StyleID;
             }
         }
 
