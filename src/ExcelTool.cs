@@ -291,13 +291,11 @@ public static class ExcelTool
         {
             // Widths and heights are set on whole columns and rows, so other cells in those
             // columns and rows change size as well.
-            double sourceWidth = sourceWidths[col - sourceStartCol];
-            worksheet.Column(col - sourceStartCol + destinationStartCol).Width = sourceWidth;
+            worksheet.Column(col - sourceStartCol + destinationStartCol).Width = sourceWidths[col - sourceStartCol];
         }
         for (int row = sourceStartRow; row <= sourceEndRow; row++)
         {
-            double sourceHeight = sourceHeights[row - sourceStartRow];
-            worksheet.Row(row - sourceStartRow + destinationStartRow).Height = sourceHeight;
+            worksheet.Row(row - sourceStartRow + destinationStartRow).Height = sourceHeights[row - sourceStartRow];
         }
     }
 
